@@ -281,7 +281,7 @@ namespace BackupBiosConfigurationTool
                 fileStream= new FileStream(mmbBackupNvramFilePath, System.IO.FileMode.Open, FileAccess.Read);
                 using (BinaryReader reader = new BinaryReader(fileStream))
                 {
-                    fileStream.Seek(192 * 1024, System.IO.SeekOrigin.Begin);
+                    fileStream.Seek(SIZE_192KB, System.IO.SeekOrigin.Begin);
                     byte[] irmcNvramData = new byte[(int)maxNvramSize];
                     reader.Read(irmcNvramData, 0, (int)maxNvramSize);
                     writer.Write(irmcNvramData);

@@ -115,7 +115,7 @@ namespace BackupBiosConfigurationTool
             // which CreateBackupFile treats as no partition chosen.
             ushort partitionId = (ushort)comboBoxPartitionSelect.SelectedIndex;
 
-            SELFileInfo selFileInfo = new SELFileInfo(0, partitionId);
+            SELFileInfo selFileInfo = new SELFileInfo(ModelInfo.E_MODEL, partitionId);
 
             CreateBackupFile(selFileInfo, selFilePath, partitionId);
         }
@@ -126,7 +126,7 @@ namespace BackupBiosConfigurationTool
 
             // This model has no partition, so 0xFFFF is passed below and the partition check is
             // skipped because the model is not 0.
-            SELFileInfo selFileInfo = new SELFileInfo(1);
+            SELFileInfo selFileInfo = new SELFileInfo(ModelInfo.B_MODEL);
 
             CreateBackupFile(selFileInfo, selFilePath, 0xFFFF);
         }
@@ -147,7 +147,7 @@ namespace BackupBiosConfigurationTool
 
             // Model 0 needs a partition; 0xFFFF marks none chosen, as produced by the cast in
             // buttonConvertE_Click.
-            if ((model == 0) && (partitionId == 0xFFFF))
+            if ((model == ModelInfo.E_MODEL) && (partitionId == 0xFFFF))
             {
                 MessageBox.Show("Please select target partition", "Error");
                 return;
@@ -155,19 +155,19 @@ namespace BackupBiosConfigurationTool
 
             // SELファイルを開く
             int result = selFileInfo.OpenSEL(selFilePath);
-            if (result != 0)
+            if (result != ErrorCode.SUCCESS)
             {
                 // OpenSEL return codes are mapped to messages: -7 wrong source for the model, -4
                 // partition absent, -1 to -3, -5 and -6 corrupted file, anything else a generic
                 // failure.
                 switch (result)
                 {
-                    case -7:
-                        if (model == 0)
+                    case ErrorCode.NOT_SEL_FILE:
+                        if (model == ModelInfo.E_MODEL)
                         {
                             MessageBox.Show("Please select a SEL file of MMB", "Error");
                         }
-                        else if (model == 1)
+                        else if (model == ModelInfo.B_MODEL)
                         {
                             MessageBox.Show("Please select a SEL file of iRMC", "Error");
                         }
@@ -176,16 +176,16 @@ namespace BackupBiosConfigurationTool
                             MessageBox.Show("Please select a SEL file", "Error");
                         }
                         break;
-                    case -4:
+                    case ErrorCode.PARTITION_NOT_FOUND:
                         // partitionId here is the zero-based combo index, matching the
                         // "Partition#n" item text.
                         MessageBox.Show("Partition#" + partitionId + " is not found", "Error");
                         break;
-                    case -6:
-                    case -5:
-                    case -3:
-                    case -2:
-                    case -1:
+                    case ErrorCode.INVALID_FILE_SIZE:
+                    case ErrorCode.FILE_SIZE_ZERO:
+                    case ErrorCode.EXTRACT_ERROR:
+                    case ErrorCode.FILE_NOT_FOUND:
+                    case ErrorCode.DIRECTORY_NOT_FOUND:
                         MessageBox.Show("SEL file is corrupted", "Error");
                         break;
                     default:
@@ -216,7 +216,7 @@ namespace BackupBiosConfigurationTool
 
             // Backupファイル作成
             result = backupFileControl.CreateBackupFile(selFileInfo, saveFileDialog.FileName);
-            if (result != 0)
+            if (result != ErrorCode.SUCCESS)
             {
                 MessageBox.Show("Failed to create backup file", "Error");
 

@@ -77,10 +77,10 @@ namespace BackupBiosConfigurationTool
                                                     + (variableStoreHeader[VARIABLE_STORE_HEADER_OFFSET_SIZE + 3] << 24));
 
                     // The size must be smaller than the bytes left after both headers, otherwise
-                    // -8 is returned and nothing is parsed.
+                    // INVALID_VARIABLE_FORMAT is returned and nothing is parsed.
                     if (variableStoreSize >= (fileInfo.Length - (FIRMWARE_VOLUME_HEADER_SIZE + VARIABLE_STORE_HEADER_SIZE)))
                     {
-                        return -8;
+                        return ErrorCode.INVALID_VARIABLE_FORMAT;
                     }
 
                     CreateSntciVariableData(binaryReader, variableStoreSize);
@@ -88,11 +88,11 @@ namespace BackupBiosConfigurationTool
             }
             catch (DirectoryNotFoundException)
             {
-                return -1;
+                return ErrorCode.DIRECTORY_NOT_FOUND;
             }
             catch (FileNotFoundException)
             {
-                return -2;
+                return ErrorCode.FILE_NOT_FOUND;
             }
             finally
             {
@@ -102,7 +102,7 @@ namespace BackupBiosConfigurationTool
                 }
             }
 
-            return 0;
+            return ErrorCode.SUCCESS;
         }
 
         // Sntci variable dataを作成する
