@@ -235,8 +235,8 @@ namespace BackupBiosConfigurationTool
             byte[] fileBody = new byte[MMB_BACKUP_FOOTER_SIZE - footer.Length - 2];
             writer.Write(fileBody);
 
-            byte ModelUseTheNvramVariableSizeThatsNot128K = (byte)0;
-            writer.Write(ModelUseTheNvramVariableSizeThatsNot128K);
+            byte fileCheckSum = 0;
+            writer.Write(fileCheckSum);
         }
 
         /// <summary>
@@ -371,12 +371,12 @@ namespace BackupBiosConfigurationTool
         {
             // Variant data follows the variable data. With 0x100 bytes of variables the start is
             // (0x30 + 0x100) / 16 = 0x13.
-            ushort dataSize = (ushort)((0x30 + variableInfo.SntciVariableDataSize) / SNTCI_VARIANT_SIZE);
+            ushort dataStartAddr = (ushort)((0x30 + variableInfo.SntciVariableDataSize) / SNTCI_VARIANT_SIZE);
 
             SntciDescriptor sntciDesc = new SntciDescriptor();
             sntciDesc.type = SNTCI_DESCRIPTOR_TYPE_VARIANT;
             sntciDesc.aux = SNTCI_DESCRIPTOR_AUX_NONE;
-            sntciDesc.dataStartAddr = dataSize;
+            sntciDesc.dataStartAddr = dataStartAddr;
             sntciDesc.variableCount = 1;
             sntciDesc.dataSize = 1;
 

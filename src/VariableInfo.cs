@@ -26,7 +26,7 @@ namespace BackupBiosConfigurationTool
         private int VARIABLE_STORE_HEADER_SIZE = 28;
         private int VARIABLE_STORE_HEADER_OFFSET_SIZE = 16;
         private int VARIABLE_HEADER_SIZE = 60;
-        private int VARIABLE_HEADER_OFFSET_START_ID;
+        private int VARIABLE_HEADER_OFFSET_START_ID = 0;
         private int VARIABLE_HEADER_OFFSET_STATE = 2;
         private int VARIABLE_HEADER_OFFSET_ATTRIBUTES = 4;
         private int VARIABLE_HEADER_OFFSET_NAME_SIZE = 36;
