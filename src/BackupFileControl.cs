@@ -540,7 +540,7 @@ namespace BackupBiosConfigurationTool
         /// </summary>
         uint ToBigEndian(uint value)
         {
-            return (uint)((value & 0x000000FF) << 24) |
+            return ((value & 0x000000FF) << 24) |
                     ((value & 0x0000FF00) <<  8) |
                     ((value & 0x00FF0000) >>  8) |
                     ((value & 0xFF000000) >> 24);

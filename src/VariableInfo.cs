@@ -333,7 +333,7 @@ namespace BackupBiosConfigurationTool
             SntciVariableData[offset + 2] = crc32Sum[2];
             SntciVariableData[offset + 3] = crc32Sum[3];
             // The running sum is unchecked uint addition, so it wraps on overflow.
-            SntciDataCrc32Sum += (uint)sntciVariableDataCrc32Sum;
+            SntciDataCrc32Sum += sntciVariableDataCrc32Sum;
 
             return sntciVariableDataOffset - offset;
         }
